@@ -1,0 +1,12 @@
+namespace LitJson {
+	/// <summary>
+	/// Members take implicit values 0 to 4 in declaration order.
+	/// </summary>
+	internal enum Condition {
+		InArray,
+		InObject,
+		NotAProperty,
+		Property,
+		Value
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using VELMENEX.DevKit;
+
+
+namespace VELMENEX.SDK.TJMzOfflineGame
+{
+    /// <summary>
+    /// Empty manager kept for its KBI singleton.
+    /// </summary>
+    public class Manager : KBI<Manager>
+    {
+
+    }
+}
