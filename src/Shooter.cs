@@ -61,13 +61,17 @@ public class Shooter : EXBehaviour
     }
     public void ChangeGun(int id)
     {
+        // The new gun reports its shots to whoever listened to the old one.
+        System.Action<bool> onShotResult = null;
         if (gun != null)
         {
+            onShotResult = gun.onShotResult;
             Destroy(gun.gameObject);
         }
         var g = PrefabManager.New("gun_" + id).GetComponent<Gun>();
         g.transform.SetParent(gunContent, false);
         g.id = id;
+        g.onShotResult = onShotResult;
         gun = g;
     }
 
