@@ -59,7 +59,7 @@ public class CallbackManager : MonoBehaviour
         // Missing or expired keys yield a new empty set, so callers can run it without null
         // checks.
         CallbackData data = Callbacks[key] as CallbackData;
-        if (data == null)
+        if (data == null || Time.unscaledTime - data.createTime > LifeTime)
         {
             return new CallbackInfo();
         }

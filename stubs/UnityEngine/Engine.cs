@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static readonly List<Component> components = new List<Component>();
         internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         static readonly List<(Object obj, double due)> destroys = new List<(Object, double)>();
-        static readonly FrameContext context = new FrameContext();
+        static FrameContext context = new FrameContext();
         internal static double now, unscaledNow;
         internal static int frame;
         static double fixedTime;
@@ -50,7 +50,8 @@ namespace UnityEngine
             pressed = mouseDown = false;
             Application.platform = RuntimePlatform.LinuxPlayer;
             PlayedClips.Clear();
-            context.Clear();
+            // A new context: continuations of the old scene's awaits post to the old one and never run.
+            context = new FrameContext();
         }
 
         public static GameObject CreateAsset(string name) => new GameObject(name) { assetRoot = true };
@@ -268,7 +269,6 @@ namespace UnityEngine
             public override void Send(SendOrPostCallback d, object state) => d(state);
             public override SynchronizationContext CreateCopy() => this;
             internal bool TryTake(out (SendOrPostCallback callback, object state) item) => queue.TryDequeue(out item);
-            internal void Clear() => queue.Clear();
         }
 
         // Runs what has been posted, also what those post in turn (capped, so a Task.Yield loop cannot hang a step).
