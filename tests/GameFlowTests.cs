@@ -19,6 +19,14 @@ static class Seen
     public static int Lives => GameView.instance.lifeIcons.Count(icon => icon.activeSelf);
 
     public static int Count<T>() where T : Component => Engine.SceneObjects.Count(go => go.GetComponent<T>() != null);
+
+    // Game time runs in real time, and Task.Delay may end late on a busy machine: waits until done
+    // (at most the given seconds) and says whether it is.
+    public static bool Until(System.Func<bool> done, float seconds = 5)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.05f) Host.Wait(0.05f);
+        return done();
+    }
 }
 
 // Jobs 1-7 and 12: the level, shooting, missing, climbing, the boss, the gate, pick-ups, sounds.
@@ -65,10 +73,8 @@ public class GameFlowTests
         Assert.True(Seen.Count<BloodBead>() >= 5);
 
         // A body shot ends the streak: the next headshot counts from one again.
-        Host.Wait(2.5f);
         Assert.True(Host.Aim("body"));
         Assert.Equal("00003", Seen.Text("Score"));
-        Host.Wait(2.5f);
         Assert.True(Host.Aim("head"));
         Assert.Equal("x1", Seen.Text("Headshots"));
     }
@@ -77,18 +83,12 @@ public class GameFlowTests
     public void AMissLetsTheEnemyHitBackAndTheLastLifeStartsOver()
     {
         Assert.True(Host.Aim("miss"));
-        Host.Wait(0.5f);
-        Assert.Equal(2, Seen.Lives);
-        Assert.True(Game.character.loopAim);
+        Assert.True(Seen.Until(() => Seen.Lives == 2 && Game.character.loopAim));
 
-        Host.Wait(1);
-        Host.Aim("head");
-        Host.Wait(2.5f);
         Game.characterLife = 1;
         var character = Game.character;
         Assert.True(Host.Aim("miss"));
-        Host.Wait(2.5f);
-        Assert.NotEqual(character, Game.character);
+        Assert.True(Seen.Until(() => Game.character != character));
         Assert.Equal((1, 0, 3, "00000"), (Game.levelId, Level.floorId, Seen.Lives, Seen.Text("Score")));
     }
 
@@ -99,7 +99,8 @@ public class GameFlowTests
         var height = floor.height;
         var bottom = Level.floors[0];
         Assert.True(Host.Aim("head"));
-        Host.Wait(2.5f);
+        Assert.True(Seen.Until(() => Game.character.loopAim));
+        Host.Wait(0.5f);
         Assert.Equal(1, Level.floorId);
         Assert.Equal(height, Game.character.transform.localPosition.y, 2);
         Assert.Equal(floor.upX, Game.character.transform.localPosition.x, 2);
@@ -118,7 +119,8 @@ public class GameFlowTests
     {
         Level.curStep = Level.maxStep - 1;
         Assert.True(Host.Aim("head"));
-        Host.Wait(3.5f);
+        Assert.True(Seen.Until(() => GameView.instance.bossShow.gameObject.activeSelf && GameView.instance.progressBar.activeSelf));
+        Host.Wait(0.5f);
         var boss = Level.enemy;
         Assert.True(boss.isBoss);
         Assert.Equal(GameData.bossNames[boss.bossId], Seen.Text("BossName"));
@@ -134,7 +136,7 @@ public class GameFlowTests
         Assert.DoesNotContain(props, p => p.type == PropType.gun);
 
         var score = Seen.Text("Score");
-        Host.Wait(4);
+        Assert.True(Seen.Until(() => Game.levelId == 2));
         Assert.Equal((2, 0, "Level 2", score), (Game.levelId, Level.floorId, Seen.Text("Level"), Seen.Text("Score")));
         Assert.True(GameData.coin >= 3);
     }
@@ -173,7 +175,7 @@ public class GameFlowTests
 
         Application.platform = RuntimePlatform.Android;
         Engine.PlayedClips.Clear();
-        Host.Wait(2);
+        Assert.True(Seen.Until(() => Game.character.loopAim));
         Host.Tap();
         Assert.Contains("guns_mp3/gun__ev_gun_0.mp3", Engine.PlayedClips);
     }

@@ -42,13 +42,6 @@ public class PartsTests
         GameControl.instance.StartCoroutine(Call());
     }
 
-    // The lamp's Task.Delay is real time and may run late on a busy machine: wait up to 3 s.
-    static bool WaitFor(Func<bool> done)
-    {
-        for (int i = 0; i < 180 && !done(); i++) Host.Wait(1 / 60f);
-        return done();
-    }
-
     [Fact]
     public void CallbackInfo_KeepsEachArityInItsOwnTable_AndLogsAThrowingHandler()
     {
@@ -196,7 +189,7 @@ public class PartsTests
         var lamp = Assert.Single(Lamps());
         Assert.Same(floor.transform.parent, lamp.transform.parent);
         Assert.InRange(lamp.transform.localPosition.y, 281, 999);
-        Assert.True(WaitFor(() => lamp.lightImage.color.a > 0.6f));
+        Assert.True(Seen.Until(() => lamp.lightImage.color.a > 0.6f));
         Assert.Equal(280, lamp.transform.localPosition.y, 1);
         InFrame(floor.AddLamp);
         Host.Wait(0.1f);
@@ -205,7 +198,7 @@ public class PartsTests
         Host.Wait(0.2f);
         Assert.Equal(0, lamp.lightImage.color.a);
         Assert.InRange(lamp.transform.localPosition.y, 281, 6666);
-        Assert.True(WaitFor(() => lamp == null));
+        Assert.True(Seen.Until(() => lamp == null));
         Assert.Empty(Lamps());
     }
 

@@ -28,8 +28,7 @@ public class ScreenTests
         Engine.PlayedClips.Clear();
         Assert.True(Host.Aim("head"));
         Assert.Contains("gun_1.wav", Engine.PlayedClips);
-        Host.Wait(2.5f);
-        Assert.Equal(1, GameControl.instance.levelControl.floorId);
+        Assert.True(Seen.Until(() => GameControl.instance.levelControl.floorId == 1));
     }
 
     [Fact]
@@ -135,7 +134,7 @@ public class ScreenTests
 
         var sprite = new Sprite("promo");
         TJMain.Instance.SetIcon(sprite, "https://promo.test/app");
-        Host.Wait(0.6f);
+        Assert.True(Seen.Until(() => group.alpha == 1, 0.6f));
         Assert.Equal((1f, true, 1), (group.alpha, group.blocksRaycasts, TJMain.Instance.iconShows));
         Assert.Same(sprite, promo.icon.sprite);
         Assert.Null(Host.Click("AdIcon"));
