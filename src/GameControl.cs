@@ -133,11 +133,6 @@ public class GameControl : EXBehaviour
         var target = (Vector2)character.shooter.bodyContent.position + ((Vector2)enemy.transform.position - (Vector2)enemy.gunContent.position);
         enemy.LookAt(target, 0.2f);
         await Task.Delay(300);
-        if (enemy == null || enemy.gun == null)
-        {
-            character.DoAim(true);
-            return;
-        }
         enemy.gun.onShotResult = (bool miss) =>
         {
             enemy.gun.onShotResult = null;
