@@ -126,7 +126,7 @@ public static class GameData
         get
         {
             int n = 0;
-            for (int i = 0; i < gunTotal; i++)
+            for (int i = 0, total = gunTotal; i < total; i++)
             {
                 if (!GetGunLocked(i))
                 {

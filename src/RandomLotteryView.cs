@@ -14,7 +14,7 @@ public class RandomLotteryView : View<RandomLotteryView>
     {
         base.EXStart();
         var locked = new List<int>();
-        for (int i = 0; i < GameData.gunTotal; i++)
+        for (int i = 0, total = GameData.gunTotal; i < total; i++)
         {
             if (GameData.GetGunLocked(i))
             {
