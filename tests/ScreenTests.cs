@@ -124,6 +124,27 @@ public class ScreenTests
     }
 
     [Fact]
+    public void AShopClickEquipsAnOwnedGunOrSkinAndALockedOneChangesNothing()
+    {
+        GameData.SetGunLocked(2, false);
+        GameData.totalCoin = 200;
+        Host.Click("Shop");
+        Assert.Null(Host.Click("GunGrid2"));
+        Assert.Equal((2, 2), (GameControl.instance.character.shooter.gun.id, GameData.characterGunId));
+        Assert.Equal(("子弹：5\n伤害：1", "", Color.white), (Seen.Text("Gun2Info"), Seen.Text("Gun0Info"), Seen.Find<ShopGunGrid>("GunGrid0").iconImage.color));
+        Host.Click("GunGrid5");
+        Host.Click("SkinGrid1");
+        Assert.Equal((2, 2, 0), (GameControl.instance.character.shooter.gun.id, GameData.characterGunId, GameData.characterSkinId));
+
+        Host.Click("SkinGrid4");
+        var grid = Seen.Find<ShopSkinGrid>("SkinGrid0");
+        Assert.Equal((4, grid.bgSprite2), (GameData.characterSkinId, grid.bgImage.sprite));
+        Host.Click("Close");
+        GameControl.instance.DoControl();
+        Assert.Equal("Character_4(Clone)", GameControl.instance.character.name);
+    }
+
+    [Fact]
     public void ThePromoIconShowsOnlyOnceTheAdIsReady()
     {
         var promo = Seen.Find<TJADICON>("AdIcon");
