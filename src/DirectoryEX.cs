@@ -35,8 +35,8 @@ public static class DirectoryEX
         foreach (var file in files)
         {
             string pFilePath = saveDirPath + "/" + Path.GetFileName(file);
-            // Existing files are always skipped, so overwrite never takes effect here.
-            if (File.Exists(pFilePath))
+            // Existing files are kept unless overwrite is asked for.
+            if (!overwrite && File.Exists(pFilePath))
             {
                 continue;
             }
@@ -46,8 +46,7 @@ public static class DirectoryEX
         string[] dictorys = Directory.GetDirectories(sourceDirPath);
         foreach (var dict in dictorys)
         {
-            // Subfolders are copied with overwrite false whatever the caller passed.
-            Copy(dict, saveDirPath + "/" + Path.GetFileName(dict));
+            Copy(dict, saveDirPath + "/" + Path.GetFileName(dict), overwrite);
         }
     }
 }

@@ -130,8 +130,8 @@ public class Floor : EXBehaviour
     }
 
     /// <summary>
-    /// Not awaited; the lamp drops in from 1000 to 280 and turns on after 500 ms. Sharing the
-    /// floor's sibling index draws it just behind the floor.
+    /// Not awaited; the lamp drops in from 1000 to 280 and turns on after 500 ms, unless it was
+    /// removed by then. Sharing the floor's sibling index draws it just behind the floor.
     /// </summary>
     public async void AddLamp()
     {
@@ -144,7 +144,10 @@ public class Floor : EXBehaviour
             tmp.transform.localPosition = new Vector2(0, 1000);
             tmp.transform.DOLocalMoveY(280, 0.5f);
             await Task.Delay(500);
-            tmp.TurnOn();
+            if (lamp == tmp)
+            {
+                tmp.TurnOn();
+            }
         }
     }
     /// <summary>

@@ -31,6 +31,7 @@ public class GameView : View<GameView>
     // boss
     public Image bossIcon;
     public Image warningInfo;
+    private int bossWarningCount;
 
     public override void EXAwake()
     {
@@ -87,8 +88,9 @@ public class GameView : View<GameView>
         progressImage.fillAmount = 0;
 
         bossShow.DOKill(false);
-        bossIcon.DOKill(false);
+        bossIcon.transform.DOKill(false);
         warningInfo.DOKill(false);
+        warningInfo.transform.DOKill(false);
 
         bossIcon.transform.localPosition = new Vector2(0, 521);
         bossIcon.transform.localScale = new Vector2(1.35f, 1.35f);
@@ -98,8 +100,13 @@ public class GameView : View<GameView>
         bossShow.alpha = 0;
         bossShow.DOFade(1, 0.7f);
         // Waits about as long as the 0.7 second fade, so the icon moves only once the header is
-        // visible.
+        // visible; a warning shown again meanwhile takes over.
+        int warningId = ++bossWarningCount;
         await Task.Delay(700);
+        if (warningId != bossWarningCount)
+        {
+            return;
+        }
 
         // 信息标记弹出
         bossIcon.transform.DOLocalMove(new Vector2(0, 589), 0.3f);
@@ -158,7 +165,7 @@ public class GameView : View<GameView>
     {
         burstHeadNumText.text = "x" + num;
 
-        // Kills the running fade so a repeated headshot restarts from the small scale.
+        // Kills the running fade and pop so a repeated headshot restarts from the small scale.
         burstHeadCG.DOKill(false);
         burstHeadCG.transform.localScale = new Vector2(0.7f, 0.7f);
         burstHeadCG.DOFade(1f, 0.05f);
@@ -169,7 +176,7 @@ public class GameView : View<GameView>
             .OnComplete(() =>
             {
                 burstHeadCG.DOFade(0, 0.5f);
-            });
+            }).SetTarget(burstHeadCG);
     }
 
     public void ShowWanted()
@@ -192,6 +199,6 @@ public class GameView : View<GameView>
             .OnComplete(() =>
             {
                 wantedTag.DOFade(0, 0.5f);
-            });
+            }).SetTarget(wantedTag);
     }
 }

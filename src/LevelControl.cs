@@ -345,10 +345,12 @@ public class LevelControl : EXBehaviour
         // Starts 150 above the floor top and 640 out to the side.
         this.enemy.transform.localPosition = new Vector2(floor.right_to_left ? 640 : -640, floorY + 150);
 
+        // The boss is held here, since a kill during the entrance clears enemy before it lands.
+        var boss = this.enemy;
         var cb = new Action(() =>
         {
             GameControl.instance.ShakeCamera(Vector2.down, 15, 0.02f, 3);
-            GameView.instance.ShowBossLife(this.enemy.shooter.hpPercent, bossName);
+            GameView.instance.ShowBossLife(boss.shooter.hpPercent, bossName);
         });
         await GameView.instance.ShowBossWarning();
         // Midpoint sits a third back horizontally and three quarters up, so the path rises before

@@ -27,11 +27,12 @@ public class WarpGate : EXBehaviour
         {
             gateImage.transform.localScale = new Vector2(-1, 1);
         }
+        gateImage.DOKill();
         gateImage.DOFillAmount(1, 0.2f).OnComplete(() =>
         {
             DOTween.Sequence().Append(
             gateImage.DOFade(0.6f, 0.3f)).Append(
-            gateImage.DOFade(1, 0.3f)).SetLoops(-1);
+            gateImage.DOFade(1, 0.3f)).SetLoops(-1).SetTarget(gateImage).SetLink(gameObject);
         });
     }
     /// <summary>

@@ -90,7 +90,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void DirectoryEX_CopiesFilesAndSubfolders_KeepingFilesAlreadyThere()
+    public void DirectoryEX_CopiesFilesAndSubfolders_KeepingFilesAlreadyThereUnlessOverwriting()
     {
         var root = Path.Combine(Path.GetTempPath(), "direx_" + Guid.NewGuid().ToString("N"));
         string P(params string[] parts) => Path.Combine(root, Path.Combine(parts));
@@ -105,6 +105,9 @@ public class PartsTests
             from.CopyTo(P("fresh"));
             Assert.Equal(("old", "new"), (File.ReadAllText(P("to", "a.txt")), File.ReadAllText(P("fresh", "a.txt"))));
             Assert.Equal(("b", "b"), (File.ReadAllText(P("to", "sub", "deep", "b.txt")), File.ReadAllText(P("fresh", "sub", "deep", "b.txt"))));
+            File.WriteAllText(P("to", "sub", "deep", "b.txt"), "old");
+            from.CopyTo(P("to"), true);
+            Assert.Equal(("new", "b"), (File.ReadAllText(P("to", "a.txt")), File.ReadAllText(P("to", "sub", "deep", "b.txt"))));
         }
         finally { Directory.Delete(root, true); }
     }
@@ -117,18 +120,19 @@ public class PartsTests
         Assert.Same(tjdk, Probe.Instance.gameObject);
         Assert.Equal(1, Probe.Instance.inits);
         Engine.Reset();
+        var prefab = Engine.CreateAsset("TJDK prefab");
         var made = Probe.Instance;
         Assert.Contains(made.gameObject, Engine.SceneObjects);
-        Assert.Equal(("TJDK", 1), (made.name, made.inits));
+        Assert.Equal(("TJDK", 1, "TJDK prefab"), (made.name, made.inits, prefab.name));
     }
 
     [Fact]
-    public void DataManagers_ParseTheirEntries_SkipABadOne_AndFindByIdAndName()
+    public void DataManagers_ParseTheirEntries_SkipABadOrEmptyOne_AndFindByIdAndName()
     {
         Engine.Reset();
-        TJDK.GetComponent<Shop>().dataList = new[] { "{'id':'p1','name':'Coins','price':0.99}", "oops", "{'id':'p2','name':'Gems'}" };
-        TJDK.GetComponent<Achievements>().dataList = new[] { "{'id':'a1','name':'First'}", "oops", "{'id':'a2','name':'Tenth'}" };
-        TJDK.GetComponent<Boards>().dataList = new[] { "oops", "{'id':'b1','name':'Score'}" };
+        TJDK.GetComponent<Shop>().dataList = new[] { "{'id':'p1','name':'Coins','price':0.99}", "oops", "null", "{'id':'p2','name':'Gems'}" };
+        TJDK.GetComponent<Achievements>().dataList = new[] { "{'id':'a1','name':'First'}", "oops", "", "{'id':'a2','name':'Tenth'}" };
+        TJDK.GetComponent<Boards>().dataList = new[] { "oops", "null", "{'id':'b1','name':'Score'}" };
         var log = Log(() => _ = (Shop.Instance, Achievements.Instance, Boards.Instance));
         Assert.Equal(3, log.Split("JsonReaderException").Length - 1);
         Assert.Equal((2, 2, 1), (Shop.GetProducts.Count, Achievements.GetProducts.Count, Boards.GetProducts.Count));
@@ -136,6 +140,7 @@ public class PartsTests
         Assert.Equal(("a2", "First"), (Achievements.GetDataByName("Tenth").id, Achievements.GetDataById("a1").name));
         Assert.Equal(("b1", "Score"), (Boards.GetDataByName("Score").id, Boards.GetDataById("b1").name));
         Assert.Null(Shop.GetDataById("a1"));
+        Assert.Null(Boards.GetDataByName("Coins"));
     }
 
     [Fact]
@@ -192,7 +197,8 @@ public class PartsTests
         Assert.True(Seen.Until(() => lamp.lightImage.color.a > 0.6f));
         Assert.Equal(280, lamp.transform.localPosition.y, 1);
         InFrame(floor.AddLamp);
-        Host.Wait(0.1f);
+        // Long enough for the lamp to breathe; turning it off stops that too.
+        Host.Wait(0.4f);
         Assert.Single(Lamps());
         InFrame(floor.RemoveLamp);
         Host.Wait(0.2f);

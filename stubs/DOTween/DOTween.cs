@@ -32,7 +32,8 @@ namespace DG.Tweening
         internal static T Add<T>(T t) where T : Tween { tweens.Add(t); return t; }
         internal static void Detach(Tween t) => tweens.Remove(t);
 
-        // Kills every running tween on target and every sequence holding one; complete = jump to the end first.
+        // Kills every running tween whose own target is target (a sequence has one only through SetTarget;
+        // the tweens inside a sequence are not reached); complete = jump to the end first.
         internal static int Kill(object target, bool complete)
         {
             int n = 0;
@@ -49,6 +50,7 @@ namespace DG.Tweening
     public abstract class Tween
     {
         internal object target;
+        internal UnityEngine.GameObject link;
         internal float duration, delay, elapsed;
         internal int loops = 1; // -1: forever
         internal Ease ease = Ease.OutQuad;
@@ -65,7 +67,7 @@ namespace DG.Tweening
 
         internal void Update(float dt)
         {
-            if (Dead) { Kill(); return; }
+            if (Dead || (!(link is null) && link == null)) { Kill(); return; }
             elapsed += dt;
             if (loops >= 0 && elapsed >= Length) Complete();
             else Render(elapsed);
@@ -160,7 +162,7 @@ namespace DG.Tweening
             }
         }
 
-        internal override bool Has(object t) => entries.Exists(e => e.tween.Has(t));
+        internal override bool Has(object t) => target == t;
         internal override bool Dead => entries.Exists(e => e.tween.Dead);
 
         internal override void Rewind()
@@ -208,5 +210,8 @@ namespace DG.Tweening
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops < 0 ? -1 : Math.Max(loops, 1); return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
+        // Killed once the linked object is destroyed.
+        public static T SetLink<T>(this T t, UnityEngine.GameObject gameObject) where T : Tween { t.link = gameObject; return t; }
     }
 }

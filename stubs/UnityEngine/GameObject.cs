@@ -45,6 +45,9 @@ namespace UnityEngine
 
         internal bool Live => !dying && !IsAsset;
 
+        // An asset's scene is not valid.
+        public SceneManagement.Scene scene => new SceneManagement.Scene(!IsAsset);
+
         internal void Attach(Component c)
         {
             c.go = this;
@@ -115,5 +118,15 @@ namespace UnityEngine
                     if (c is T t) list.Add(t);
             return list.ToArray();
         }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        readonly bool valid;
+        internal Scene(bool valid) => this.valid = valid;
+        public bool IsValid() => valid;
     }
 }

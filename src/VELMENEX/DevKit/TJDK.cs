@@ -15,11 +15,11 @@ namespace VELMENEX.DevKit
             {
                 if (_GO == null)
                 {
-                    // FindObjectsOfTypeAll also sees inactive objects and assets, so any object
-                    // whose name contains "TJDK" may be picked.
+                    // FindObjectsOfTypeAll also sees inactive objects and assets; any scene object,
+                    // active or not, whose name contains "TJDK" may be picked, never an asset.
                     foreach (var item in Resources.FindObjectsOfTypeAll<GameObject>())
                     {
-                        if (item.name != null && item.name.Contains("TJDK"))
+                        if (item.name != null && item.name.Contains("TJDK") && item.scene.IsValid())
                         {
                             _GO = item;
                             break;
@@ -46,7 +46,7 @@ namespace VELMENEX.DevKit
         /// </summary>
         public static object GetComponent(Type type)
         {
-            object go = GO.GetComponent(type);
+            Component go = GO.GetComponent(type);
             if (go == null)
             {
                 go = GO.AddComponent(type);

@@ -39,7 +39,10 @@ namespace VELMENEX.DevKit.Game.IAP
                     try
                     {
                         Data data = JsonConvert.DeserializeObject<Data>(dataList[i]);
-                        datas.Add(data);
+                        if (data != null)
+                        {
+                            datas.Add(data);
+                        }
                     }
                     catch (System.Exception e)
                     {

@@ -38,7 +38,10 @@ namespace VELMENEX.DevKit.Game.Leaderboard
                     try
                     {
                         Data data = JsonConvert.DeserializeObject<Data>(dataList[i]);
-                        datas.Add(data);
+                        if (data != null)
+                        {
+                            datas.Add(data);
+                        }
                     }
                     catch (System.Exception e)
                     {
