@@ -59,7 +59,7 @@ namespace DG.Tweening
 
         internal abstract float Span { get; } // one loop, without the delay
         internal float Length => delay + Span * (loops < 0 ? 1 : loops);
-        internal abstract bool Has(object t);
+        internal bool Has(object t) => target == t;
         internal abstract bool Dead { get; }
         // Shows the state at time (since creation, delay included); time >= Length (finite loops) is the end state.
         internal abstract void Render(float time);
@@ -120,7 +120,6 @@ namespace DG.Tweening
         }
 
         internal override float Span => duration;
-        internal override bool Has(object t) => target == t;
         internal override bool Dead => target is UnityEngine.Object o && o == null;
 
         internal override void Render(float time)
@@ -162,7 +161,6 @@ namespace DG.Tweening
             }
         }
 
-        internal override bool Has(object t) => target == t;
         internal override bool Dead => entries.Exists(e => e.tween.Dead);
 
         internal override void Rewind()
