@@ -6,7 +6,7 @@ using Xunit;
 
 public class GameDataTests
 {
-    // Job 17: what the game wrote is there again after saving, quitting and starting anew.
+    // What the game wrote is there again after saving, quitting and starting anew.
     [Fact]
     public void GameData_SurvivesARestart()
     {

@@ -29,7 +29,7 @@ static class Seen
     }
 }
 
-// Jobs 1-7 and 12: the level, shooting, missing, climbing, the boss, the gate, pick-ups, sounds.
+// The level, shooting, missing, climbing, the boss, the gate, pick-ups, sounds.
 public class GameFlowTests
 {
     GameControl Game => GameControl.instance;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 8-11: gift codes, the wanted bosses, the shop and the promo icon.
+// Gift codes, the wanted bosses, the shop and the promo icon.
 public class ScreenTests
 {
     public ScreenTests()
