@@ -46,12 +46,12 @@ public class CallbackManager : MonoBehaviour
         {
             Callbacks.Remove(key);
         }
-        CallbackData data2 = new CallbackData(cbi);
+        CallbackData newData = new CallbackData(cbi);
         // The key comes from the object's hash code, so two live entries can share a key and the
         // later overwrites the earlier.
-        string key2 = "id" + data2.GetHashCode();
-        Callbacks[key2] = data2;
-        return key2;
+        string newKey = "id" + newData.GetHashCode();
+        Callbacks[newKey] = newData;
+        return newKey;
     }
 
     public static CallbackInfo Get(string key)

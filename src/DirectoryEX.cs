@@ -43,10 +43,10 @@ public static class DirectoryEX
             File.Copy(file, pFilePath, overwrite);
         }
 
-        string[] dictorys = Directory.GetDirectories(sourceDirPath);
-        foreach (var dict in dictorys)
+        string[] directories = Directory.GetDirectories(sourceDirPath);
+        foreach (var directory in directories)
         {
-            Copy(dict, saveDirPath + "/" + Path.GetFileName(dict), overwrite);
+            Copy(directory, saveDirPath + "/" + Path.GetFileName(directory), overwrite);
         }
     }
 }

@@ -158,13 +158,13 @@ public class Floor : EXBehaviour
     {
         if (lamp != null)
         {
-            var lamp2 = lamp;
+            var oldLamp = lamp;
             lamp = null;
-            lamp2.TurnOff();
-            lamp2.transform.DOKill(false);
-            lamp2.transform.DOLocalMoveY(6666, 0.5f);
+            oldLamp.TurnOff();
+            oldLamp.transform.DOKill(false);
+            oldLamp.transform.DOLocalMoveY(6666, 0.5f);
             await Task.Delay(500);
-            Destroy(lamp2.gameObject);
+            Destroy(oldLamp.gameObject);
         }
     }
     public static Floor Create()

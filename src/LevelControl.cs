@@ -223,11 +223,11 @@ public class LevelControl : EXBehaviour
         enemy.bossId = bossId;
         enemy.shooter.InitHP(Math.Max(1, 4 * (this.levelId - 1)));
         // Subscribed before the entrance so the boss handles hits during it too.
-        enemy.shooter.onHarm += OnOnHarmBoss;
+        enemy.shooter.onHarm += OnHarmBoss;
         await BossComeUp();
     }
 
-    private void OnOnHarmBoss(Harm h)
+    private void OnHarmBoss(Harm h)
     {
         GameView.instance.ShowBossLife(enemy.shooter.hpPercent, bossName);
         // Score scales with level squared times the share of max HP dealt, e.g. level 4, 10 of 40
@@ -272,20 +272,20 @@ public class LevelControl : EXBehaviour
             AddGate();
             isPass = true;
             var pt = PropType.coin;
-            var item1 = Prop.Create(pt);
-            item1.transform.SetParent(this.transform, false);
-            item1.transform.position = (Vector2)h.target.transform.position + new Vector2(UnityEngine.Random.value * 20 - 10, 18);
+            var coins = Prop.Create(pt);
+            coins.transform.SetParent(this.transform, false);
+            coins.transform.position = (Vector2)h.target.transform.position + new Vector2(UnityEngine.Random.value * 20 - 10, 18);
             // Coin stack is 3 or 5 with 25% chance each, otherwise 4.
             switch (UnityEngine.Random.Range(0, 4))
             {
                 case 0:
-                    item1.count = 3;
+                    coins.count = 3;
                     break;
                 case 1:
-                    item1.count = 5;
+                    coins.count = 5;
                     break;
                 default:
-                    item1.count = 4;
+                    coins.count = 4;
                     break;
             }
             if (GameControl.instance.characterLife < 3 && UnityEngine.Random.Range(0, 100) < 5)

@@ -27,7 +27,7 @@ public class ShopLamp : EXBehaviour
 
     public static ShopLamp Create()
     {
-        var grid = PrefabManager.New("ShopLamp").GetComponent<ShopLamp>();
-        return grid;
+        var lamp = PrefabManager.New("ShopLamp").GetComponent<ShopLamp>();
+        return lamp;
     }
 }
