@@ -14,7 +14,7 @@ public class BulletHitEffect : MonoBehaviour
     {
         image.color = new Color(image.color.r, image.color.g, image.color.b, 0.7f);
         // Start at the base scale so the tween grows it to 1.8x; a scale of 2 goes from 2 to 3.6.
-        transform.localScale = Vector2.one * 1 * scale;
+        transform.localScale = Vector2.one * scale;
         image.DOFade(0, 0.3f);
         transform.DOScale(1.8f * scale, 0.3f);
         // Destroyed 0.05s after the 0.3s tweens end, so the fade finishes before removal.
@@ -34,8 +34,7 @@ public class BulletHitEffect : MonoBehaviour
 
     public static BulletHitEffect Create(Color c)
     {
-        BulletHitEffect b = null;
-        b = PrefabManager.New("BulletHitEffect").GetComponent<BulletHitEffect>();
+        var b = PrefabManager.New("BulletHitEffect").GetComponent<BulletHitEffect>();
         // Only the colour's RGB survives DoEffect; its alpha is replaced with 0.7.
         b.image.color = c;
         return b;

@@ -169,10 +169,7 @@ public class Floor : EXBehaviour
     }
     public static Floor Create()
     {
-        Floor floor = null;
-
-        floor = PrefabManager.New("Floor").GetComponent<Floor>();
-        return floor;
+        return PrefabManager.New("Floor").GetComponent<Floor>();
     }
 
     public void Remove(float t = 0)
@@ -182,9 +179,7 @@ public class Floor : EXBehaviour
 
     public Image CreateStep()
     {
-        Image step = null;
-        step = GameObject.Instantiate(stepPrefab).transform.GetChild(0).GetComponent<Image>();
-        return step;
+        return GameObject.Instantiate(stepPrefab).transform.GetChild(0).GetComponent<Image>();
     }
 
 }

@@ -16,7 +16,7 @@ public class GunSmokeEffect : MonoBehaviour
         image.color = new Color32(64, 64, 64, (byte)UnityEngine.Random.Range(64, 128));
         image.transform.localScale = Vector2.one * UnityEngine.Random.Range(0.1f, 0.5f);
         image.transform.DOScale(UnityEngine.Random.Range(0.7f, 0.9f), life);
-        image.transform.DOLocalMove((Vector3)((Vector2)transform.localPosition + dir * UnityEngine.Random.Range(40, 60)), life);
+        image.transform.DOLocalMove((Vector2)transform.localPosition + dir * UnityEngine.Random.Range(40, 60), life);
         image.DOFade(0, life);
         // The extra 0.2s lets the tweens finish before the object is destroyed.
         Destroy(gameObject, life + 0.2f);

@@ -46,7 +46,7 @@ public class HPTag : EXBehaviour
             HPTag.instance = null;
             // After a 0.3s hold, fades and drifts 100 units along the last hit direction, then is
             // destroyed.
-            DOTween.Sequence().Append(item.cg.DOFade(0, 0.7f)).Join(item.transform.DOLocalMove((Vector3)((Vector2)item.transform.localPosition + dir.normalized * 100), 0.7f)).SetDelay(0.3f).OnComplete(() =>
+            DOTween.Sequence().Append(item.cg.DOFade(0, 0.7f)).Join(item.transform.DOLocalMove((Vector2)item.transform.localPosition + dir.normalized * 100, 0.7f)).SetDelay(0.3f).OnComplete(() =>
             {
                 Destroy(item.gameObject);
             });

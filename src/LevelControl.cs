@@ -142,15 +142,13 @@ public class LevelControl : EXBehaviour
                 // 10% coin drop; a life drops 5% of the time only while lives are below 3.
                 if (UnityEngine.Random.Range(0, 100) < 10)
                 {
-                    var pt = PropType.coin;
-                    var item = Prop.Create(pt);
+                    var item = Prop.Create(PropType.coin);
                     item.transform.SetParent(this.transform, false);
                     item.transform.position = (Vector2)h.target.transform.position + new Vector2(UnityEngine.Random.value * 20 - 10, 18);
                 }
                 if (GameControl.instance.characterLife < 3 && UnityEngine.Random.Range(0, 100) < 5)
                 {
-                    var pt = PropType.life;
-                    var item = Prop.Create(pt);
+                    var item = Prop.Create(PropType.life);
                     item.transform.SetParent(this.transform, false);
                     item.transform.position = (Vector2)h.target.transform.position + new Vector2(UnityEngine.Random.value * 20 - 10, 18);
                 }
@@ -271,8 +269,7 @@ public class LevelControl : EXBehaviour
             // The gate opens at once, so the step count does not matter after a boss kill.
             AddGate();
             isPass = true;
-            var pt = PropType.coin;
-            var coins = Prop.Create(pt);
+            var coins = Prop.Create(PropType.coin);
             coins.transform.SetParent(this.transform, false);
             coins.transform.position = (Vector2)h.target.transform.position + new Vector2(UnityEngine.Random.value * 20 - 10, 18);
             // Coin stack is 3 or 5 with 25% chance each, otherwise 4.
@@ -290,8 +287,7 @@ public class LevelControl : EXBehaviour
             }
             if (GameControl.instance.characterLife < 3 && UnityEngine.Random.Range(0, 100) < 5)
             {
-                pt = PropType.life;
-                var item = Prop.Create(pt);
+                var item = Prop.Create(PropType.life);
                 item.transform.SetParent(this.transform, false);
                 item.transform.position = (Vector2)h.target.transform.position + new Vector2(UnityEngine.Random.value * 20 - 10, 18);
             }
