@@ -232,9 +232,6 @@ public class Shooter : EXBehaviour
     }
     public async void Boom(bool burstHead = false)
     {
-        foreach (var body in bodys)
-        {
-        }
         RotateAnimation ra = null;
 
         if (gun != null)
