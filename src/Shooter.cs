@@ -310,13 +310,13 @@ public class Shooter : EXBehaviour
                 moveToHeightMT = 40f / (moveSpeed * moveToSpeedScale) * 0.99f;
 
                 //求加速度开始
-                float mspeed = 80;
-                float decspeed = mspeed - 40f;
+                float apexHeight = 80;
+                float fallHeight = apexHeight - Floor.stepHeight;
                 // Gravity and launch speed are solved so the arc lasts moveToHeightMT; the apex
                 // falls at MT / (1 + sqrt(40/80)) ≈ 0.586 * MT.
-                moveToHeightG = (2 * mspeed + 2 * decspeed + 4 * Mathf.Pow(mspeed * decspeed, 0.5f)) / Mathf.Pow(moveToHeightMT, 2);
-                var maxheight = moveToHeightMT / (1 + (Mathf.Pow(decspeed, 0.5f) / Mathf.Pow(mspeed, 0.5f)));
-                moveToHeightV = maxheight * moveToHeightG;
+                moveToHeightG = (2 * apexHeight + 2 * fallHeight + 4 * Mathf.Pow(apexHeight * fallHeight, 0.5f)) / Mathf.Pow(moveToHeightMT, 2);
+                var apexTime = moveToHeightMT / (1 + (Mathf.Pow(fallHeight, 0.5f) / Mathf.Pow(apexHeight, 0.5f)));
+                moveToHeightV = apexTime * moveToHeightG;
             }
         }
     }
